@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class PipeThatMovesTriggerScore : MonoBehaviour
+{
+    public logicScript logic;
+
+    private void Start()
+    {
+        logic = GameObject.FindGameObjectWithTag("logic").GetComponent<logicScript>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.gameObject.layer == 3)
+        {
+            logic.addScore(2);
+        }
+    }
+}
