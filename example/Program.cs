@@ -23,11 +23,12 @@ public static class Game
     // The game-over screen's Restart button: clicked during a frame, only while the screen is shown.
     public static bool Restart()
     {
-        if (Logic().GameOverScreen.activeInHierarchy == false)
+        logicScript logic = Logic();
+        if (logic.GameOverScreen.activeInHierarchy == false)
         {
             return false;
         }
-        Logic().restartGame();
+        logic.restartGame();
         Frame.Run();
         return true;
     }
