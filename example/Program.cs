@@ -125,11 +125,11 @@ public static class Game
         itemSpawner.PowerUP = Prefab("PowerUP");
         PowerUP powerUP = itemSpawner.PowerUP.AddComponent<PowerUP>();
         powerUP.grafity = Item(itemSpawner.PowerUP);
-        powerUP.speed = 900;
+        powerUP.speed = 15;
         itemSpawner.PowerDOWNSwitchGrafity = Prefab("PowerDOWNSwitchGrafity");
         PowerDownSwitchUpsidedown powerDown = itemSpawner.PowerDOWNSwitchGrafity.AddComponent<PowerDownSwitchUpsidedown>();
         powerDown.grafity = Item(itemSpawner.PowerDOWNSwitchGrafity);
-        powerDown.speed = 900;
+        powerDown.speed = 15;
         itemSpawner.PowerDOWNSwitchGrafityTEXT = Make("PowerDOWNSwitchGrafityTEXT", 0, 18);
         itemSpawner.PowerDownSwitchGrafityText = itemSpawner.PowerDOWNSwitchGrafityTEXT.AddComponent<Text>();
         itemSpawner.PowerDOWNSwitchGrafityTEXT.SetActive(false);

@@ -175,15 +175,24 @@ public class GameTests
     }
 
     [Fact]
-    public void ItemsSpawnTurnAtWallsLeaveTheirZoneAndPowerUpScoresFive()
+    public void ItemsSpawnBounceOffPipesTurnAtWallsLeaveTheirZoneAndPowerUpScoresFive()
     {
         logicScript logic = Play();
         ItemSpawner spawner = All<ItemSpawner>()[0];
         spawner.timerPowerUP = spawner.spawnratePowerUP;
         spawner.timerPowerDownSwitchGrafity = spawner.spawnratePowerDownSwitchGrafity;
         Frames(2);
-        Assert.Single(All<PowerDownSwitchUpsidedown>());
+        PowerDownSwitchUpsidedown powerDown = All<PowerDownSwitchUpsidedown>().Single();
         PowerUP powerUP = All<PowerUP>().Single();
+        Assert.Equal(powerUP.direction * powerUP.speed, powerUP.grafity.linearVelocity);
+        Assert.Equal(powerDown.direction * powerDown.speed, powerDown.grafity.linearVelocity);
+        Place<movePipe>(new Vector3(0, 0, 0));
+        float up = powerUP.direction.y;
+        float down = powerDown.direction.y;
+        powerUP.transform.position = new Vector3(-1, 3.8f * up, 0);
+        powerDown.transform.position = new Vector3(1.5f, 3.8f * down, 0);
+        Frames(1);
+        Assert.Equal(new[] { -up, -down }, new[] { powerUP.direction.y, powerDown.direction.y });
         powerUP.transform.position = new Vector3(-42, 0, 0);
         Frames(15);
         Assert.True(powerUP.direction.x > 0 && powerUP.transform.position.x > -43);

@@ -22,7 +22,7 @@ public class PowerDownSwitchUpsidedown : MonoBehaviour
 
         direction = Vector2.one.normalized;
         direction = new Vector2(-1, -1);
-        grafity.linearVelocity = direction * speed * Time.deltaTime;
+        grafity.linearVelocity = direction * speed;
     }
 
     // Update is called once per frame
@@ -32,7 +32,7 @@ public class PowerDownSwitchUpsidedown : MonoBehaviour
         {
             grafity.freezeRotation = false;
             grafity.AddTorque(1.0f);
-            grafity.linearVelocity = direction * speed * Time.deltaTime;
+            grafity.linearVelocity = direction * speed;
 
             if (!(transform.position.y < -24 || transform.position.y > 24) && transform.position.x < deathZone)
             {
@@ -56,10 +56,6 @@ public class PowerDownSwitchUpsidedown : MonoBehaviour
             Destroy(gameObject);
             logic.SwitchGrafity(true);
             itemSpawner.PowerPowerDownSwitchGrafityBACK();
-        }
-        else if(collision.gameObject.layer == 7 || collision.gameObject.layer == 6)
-        {
-            direction.y = -direction.y;
         }
 
         

@@ -20,7 +20,7 @@ public class PowerUP : MonoBehaviour
 
         direction = Vector2.one.normalized;
         direction = new Vector2(-1, -1);
-        grafity.linearVelocity = direction * speed * Time.deltaTime;
+        grafity.linearVelocity = direction * speed;
     }
 
     // Update is called once per frame
@@ -30,7 +30,7 @@ public class PowerUP : MonoBehaviour
         {
             grafity.freezeRotation = false;
             grafity.AddTorque(1.0f);
-            grafity.linearVelocity = direction * speed * Time.deltaTime;
+            grafity.linearVelocity = direction * speed;
 
             if (transform.position.x < deathZone || transform.position.x > deathZone2)
             {
@@ -57,10 +57,6 @@ public class PowerUP : MonoBehaviour
         {
             Destroy(gameObject);
             logic.addScore(5);
-        }
-        else if(collision.gameObject.layer == 7 || collision.gameObject.layer == 6)
-        {
-            direction.y = -direction.y;
         }
 
         
