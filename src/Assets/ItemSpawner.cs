@@ -83,7 +83,7 @@ public class ItemSpawner : MonoBehaviour
         Instantiate(PowerDOWNSwitchGrafity, transform.position, transform.rotation);
     }
 
-    public void PowerPowerDownSwitchGrafityBACK()
+    public void PowerDownSwitchGrafityBACK()
     {
         switchGrafityBACK = true;
         PowerDOWNSwitchGrafityTEXT.SetActive(true);

@@ -55,7 +55,7 @@ public class PowerDownSwitchUpsidedown : MonoBehaviour
         {
             Destroy(gameObject);
             logic.SwitchGrafity(true);
-            itemSpawner.PowerPowerDownSwitchGrafityBACK();
+            itemSpawner.PowerDownSwitchGrafityBACK();
         }
 
         
