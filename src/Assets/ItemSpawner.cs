@@ -58,8 +58,8 @@ public class ItemSpawner : MonoBehaviour
                 if(timerSwitchBack < timerPowerDownSwitchBACK)
                 {
                     timerSwitchBack += Time.deltaTime;
-                    float text = 10f - timerSwitchBack;
-                    PowerDownSwitchGrafityText.text = text.ToString();
+                    float timeLeft = timerPowerDownSwitchBACK - timerSwitchBack;
+                    PowerDownSwitchGrafityText.text = timeLeft.ToString();
                 }
                 else
                 {
