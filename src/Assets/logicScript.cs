@@ -57,9 +57,9 @@ public class logicScript : MonoBehaviour
         GameOver = true;
     }
 
-    public void SwitchGrafity(bool grafity)
+    public void SwitchGrafity(bool upsideDown)
     {
-        if (grafity == false)
+        if (upsideDown == false)
         {
             switchGrafity = false;
             player.grafity.gravityScale = 8;
