@@ -20,7 +20,6 @@ public class PowerDownSwitchUpsidedown : MonoBehaviour
         logic = GameObject.FindGameObjectWithTag("logic").GetComponent<logicScript>();
         itemSpawner = GameObject.FindGameObjectWithTag("itemSpawner").GetComponent<ItemSpawner>();
 
-        direction = Vector2.one.normalized;
         direction = new Vector2(-1, -1);
         grafity.linearVelocity = direction * speed;
     }
@@ -42,7 +41,7 @@ public class PowerDownSwitchUpsidedown : MonoBehaviour
         else
         {
             grafity.freezeRotation = true;
-            grafity.linearVelocity = new Vector2(0 , 0).normalized;
+            grafity.linearVelocity = Vector2.zero;
         }
 
         

@@ -18,7 +18,6 @@ public class PowerUP : MonoBehaviour
     {
         logic = GameObject.FindGameObjectWithTag("logic").GetComponent<logicScript>();
 
-        direction = Vector2.one.normalized;
         direction = new Vector2(-1, -1);
         grafity.linearVelocity = direction * speed;
     }
@@ -44,7 +43,7 @@ public class PowerUP : MonoBehaviour
         else
         {
             grafity.freezeRotation = true;
-            grafity.linearVelocity = new Vector2(0 , 0).normalized;
+            grafity.linearVelocity = Vector2.zero;
         }
 
         

@@ -168,15 +168,6 @@ namespace UnityEngine
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
 
-        public Vector2 normalized
-        {
-            get
-            {
-                float length = MathF.Sqrt(x * x + y * y);
-                return length == 0 ? zero : new Vector2(x / length, y / length);
-            }
-        }
-
         public static Vector2 operator *(Vector2 v, float f) => new Vector2(v.x * f, v.y * f);
     }
 
